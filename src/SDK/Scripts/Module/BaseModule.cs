@@ -1,0 +1,6 @@
+namespace SDK.Scripts.Module
+{
+    public class BaseModule : IModule
+    {
+    }
+}

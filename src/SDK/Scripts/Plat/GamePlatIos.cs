@@ -1,0 +1,9 @@
+using SDK.Scripts.Utils;
+using UnityEngine;
+
+namespace SDK.Scripts.Plat
+{
+    public class GamePlatIos : BaseGamePlat
+    {
+    }
+}
