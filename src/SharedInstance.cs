@@ -8,7 +8,7 @@
 ///   new T() 需要 public 的构造函数
 /// </summary>
 /// <typeparam name="T"></typeparam>
-public class SharedInstance<T> where T : new() {
+public class SharedInstance<T> : UnityEngine.Object where T : new() {
 	private static T m_Instance = default(T);
 	public static T Instance {
 		get {

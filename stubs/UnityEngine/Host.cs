@@ -96,11 +96,12 @@ namespace UnityEngine
             foreach (var o in queue) DestroyNow(o);
         }
 
-        /// <summary>A scene reset: every object not marked DontDestroyOnLoad goes, with the frame
-        /// loop's queues, the tweens, the input and the log.</summary>
-        public static void Reset()
+        /// <summary>A scene reset: every object not marked DontDestroyOnLoad goes (all of them where
+        /// keepPersistent is false, as in a new process), with the frame loop's queues, the tweens,
+        /// the input and the log.</summary>
+        public static void Reset(bool keepPersistent = true)
         {
-            foreach (var go in objects.Where(o => o.transform.parent == null && !o.persistent).ToArray()) DestroyNow(go);
+            foreach (var go in objects.Where(o => o.transform.parent == null && !(o.persistent && keepPersistent)).ToArray()) DestroyNow(go);
             destroyQueue.Clear();
             invokes.RemoveAll(i => i.owner.destroyed);
             coroutines.RemoveAll(c => c.owner.destroyed);

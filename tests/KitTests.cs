@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using FrameWork.Scripts.Module;
+using SDK.Scripts.App;
+using SDK.Scripts.Plat;
+using SDK.Scripts.Utils;
+using UnityEngine;
+using Xunit;
+
+public class KitTests
+{
+    [Fact]
+    public void InitReportsTheGameAndReadsTheChannel()
+    {
+        Fresh.Start();
+        JavaSide.channel = "store-7";
+        Utils.InitSDK();
+        Assert.Contains((int)platActionID.action_SetGameId + " {\"gameId\":\"35059\"}", JavaSide.actions);
+        Assert.Contains((int)platActionID.action_SetGameVersion + " {\"gameVersion\":\"101100\"}", JavaSide.actions);
+        Assert.Equal("store-7", GameSDK.GamePlat.Channel);
+
+        Debuger.Log("kit line");
+        Assert.Contains("kit line", Debug.lines);
+        Prefs.SetItem("plat_username", "guest");
+        Assert.Equal("guest", PlayerPrefs.GetString("plat_username"));
+        Assert.Equal("guest", Prefs.GetItem("plat_username"));
+    }
+
+    [Fact]
+    public void LoginAnsweredByTheJavaSideReachesTheCallbackWithTheUser()
+    {
+        Fresh.Start();
+        Utils.InitEnv();
+        bool? ok = null;
+        int userId = 0;
+        GameSDK.ModuleMgr.Module<GFW_Login>().Login(true, (ret, info) => { ok = ret; userId = info.userId; });
+        Assert.Null(ok);
+        Host.Frames(2);
+        Assert.True(ok);
+        Assert.True(userId > 0);
+        Assert.Equal(userId, GameSDK.GamePlat.UserID);
+    }
+
+    [Fact]
+    public void PayIsAnsweredUnpaid()
+    {
+        Fresh.Start();
+        Utils.InitEnv();
+        bool? paid = null;
+        ItemInfo item = new ItemInfo(5);
+        GameSDK.ModuleMgr.Module<GFW_Pay>().Pay(7, 1, "coins", "pack", 6, null, (ret, info) => { paid = ret; item = info; });
+        Host.Frames(2);
+        Assert.False(paid);
+        Assert.Equal(-1, item.id);
+    }
+
+    [Fact]
+    public void AnAdIsCreatedShownAndClosed()
+    {
+        Fresh.Start();
+        Utils.InitEnv();
+        var codes = new List<int>();
+        Utils.PlayAdvert("100002", "4", (code, adId, obj) => { codes.Add(code); Assert.Equal("100002", adId); });
+        Host.Frames(JavaSide.videoFrames + 3);
+        Assert.Equal(new[] { 1, 3 }, codes);
+    }
+
+    [Fact]
+    public void UnknownMessagesAndFailedLoginPayloads()
+    {
+        Fresh.Start();
+        Utils.InitEnv();
+        var results = new List<bool>();
+        var login = GameSDK.ModuleMgr.Module<GFW_Login>();
+        login.Login(true, (ret, info) => results.Add(ret));
+        GameSDK.GamePlat.OnCallBack("{\"methodName\":\"other\",\"errorCode\":\"1\",\"data\":\"\"}");
+        Assert.Empty(results);
+        GameSDK.GamePlat.OnCallBack("{\"methodName\":\"login\",\"errorCode\":\"1\",\"data\":\"{\\\"ret\\\":-1}\"}");
+        GameSDK.GamePlat.OnCallBack("{\"methodName\":\"login\",\"errorCode\":\"2\",\"data\":\"cancelled\"}");
+        Assert.Equal(new[] { false, false }, results);
+        Assert.Equal(0, GameSDK.GamePlat.UserID);
+    }
+
+    [Fact]
+    public void WinPlatformLoginFailsChannelUrlAndPay()
+    {
+        Fresh.Start();
+        Utils.InitEnv();
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        listener.BeginAcceptTcpClient(r => { try { listener.EndAcceptTcpClient(r).Close(); } catch { } }, null);
+        var win = new GamePlatWin();
+        var cfg = new SDKPlatCfg(35059, 101100);
+        cfg.domain = "localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+        cfg.channel = "pc";
+        win.Init(cfg);
+        var events = new List<string>();
+        win.gamePlatEvent += (method, code, msg) => events.Add(method + " " + code);
+
+        Assert.Equal("pc", win.DoAction(platActionID.actionGetChannelId));
+        Assert.StartsWith("userId=0&gameId=35059&chargeGameId=35059&gameVersion=101100&appId=35059", win.DoAction(platActionID.actionGet_WebCommomUrlStr));
+        win.Pay("{\"goodsid\":1}");
+        Assert.Equal("pay 1", events[0]);
+
+        win.Login(true);
+        for (int i = 0; i < 600 && events.Count < 2; i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            Host.Frame();
+        }
+        listener.Stop();
+        Assert.Equal("login 0", events[1]);
+    }
+}
