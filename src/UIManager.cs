@@ -22,6 +22,7 @@ public class UIManager : SharedInstance<UIManager> {
         BasePanel panel;
         if (!panels.TryGetValue (type, out panel) || panel == null) {
             GameObject obj = Instantiate (Resources.Load<GameObject> ("UI/panel/" + type));
+            obj.name = type.ToString ();
             obj.transform.SetParent (GameObject.Find ("Canvas").transform, false);
             panel = obj.GetComponent<BasePanel> ();
             panels[type] = panel;

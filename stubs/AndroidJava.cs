@@ -100,7 +100,7 @@ namespace UnityEngine
         string Action(object[] args, int id, string str)
         {
             JavaSide.actions.Add(id + " " + str);
-            var info = string.IsNullOrEmpty(str) ? new JObject() : JObject.Parse(str);
+            var info = id == CreateAdvert || id == ShowAdvert ? JObject.Parse(str) : null;
             switch (id)
             {
                 case GetChannelId:

@@ -44,7 +44,8 @@ namespace UnityEngine
         {
             if (button == null || !button.isActiveAndEnabled || !button.interactable) return false;
             if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(button.gameObject);
-            button.Press();
+            try { button.Press(); }
+            catch (Exception e) { Debug.LogException(e); }
             return true;
         }
 
