@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using SDK.Scripts.Utils;
 using UnityEngine;
 
@@ -13,6 +14,17 @@ using UnityEngine;
 /// </summary>
 static class Fresh
 {
+    /// <summary>Runs a type's static initializer again (reflection's Invoke skips one that has
+    /// run).</summary>
+    static void Rerun(ConstructorInfo initializer)
+    {
+        var method = new DynamicMethod("rerun", null, Type.EmptyTypes, typeof(Fresh).Module, true);
+        var il = method.GetILGenerator();
+        il.Emit(OpCodes.Call, initializer);
+        il.Emit(OpCodes.Ret);
+        ((Action)method.CreateDelegate(typeof(Action)))();
+    }
+
     public static string Start(int seed = 1, string dataPath = null)
     {
         Host.Reset(false);
@@ -27,7 +39,7 @@ static class Fresh
             {
                 if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
             }
-            t.TypeInitializer?.Invoke(null, null);
+            if (t.TypeInitializer != null) Rerun(t.TypeInitializer);
         }
         JavaSide.paid = false;
         JavaSide.adShown = true;

@@ -65,4 +65,36 @@ static class Play
         }
         Run("hold " + frames);
     }
+
+    /// <summary>Shoots the current round's tower away, firing only while the aim is clear.</summary>
+    public static void BreakRound()
+    {
+        int round = Control.currentRound;
+        for (int i = 0; i < 60 && Control.currentRound == round && Control.GetGameState() == 1; i++)
+        {
+            FireWhenClear(40);
+            Host.Frames(20);
+        }
+    }
+
+    /// <summary>Plays the level through to its chest, which opens.</summary>
+    public static void WinLevel()
+    {
+        StartRun();
+        while (!Control.IsBoss()) BreakRound();
+        BreakRound();
+    }
+
+    /// <summary>Fires into a ring obstacle as it comes into the aim, until the run stops.</summary>
+    public static void LoseRun()
+    {
+        StartRun();
+        for (int i = 0; i < 20 && Control.GetGameState() == 1; i++)
+        {
+            for (int j = 0; j < 900 && !Control.CanShot(); j++) Host.Frame();
+            for (int j = 0; j < 900 && Arrow(Control.currentRound) != Color.green; j++) Host.Frame();
+            for (int j = 0; j < 900 && Arrow(Control.currentRound) != Color.red; j++) Host.Frame();
+            Run("hold 20");
+        }
+    }
 }
