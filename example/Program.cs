@@ -8,20 +8,39 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    static Transform Find(string path)
+    /// <summary>The object at PATH from the canvas down (or from a root object), where NAME[i]
+    /// is the i-th of the children that share that name.</summary>
+    public static Transform Find(string path)
     {
+        var parts = path.Split('/');
         var canvas = GameObject.Find("Canvas");
-        var found = canvas == null ? null : canvas.transform.Find(path);
-        if (found != null) return found;
-        var parts = path.Split(new[] { '/' }, 2);
-        var root = GameObject.Find(parts[0]);
-        return root == null ? null : parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+        var t = canvas == null ? null : Child(canvas.transform, parts[0]);
+        if (t == null) t = GameObject.Find(parts[0])?.transform;
+        for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
+        return t;
+    }
+
+    static Transform Child(Transform parent, string part)
+    {
+        int index = 0, open = part.LastIndexOf('[');
+        if (open > 0 && part.EndsWith("]"))
+        {
+            index = int.Parse(part.Substring(open + 1, part.Length - open - 2));
+            part = part.Substring(0, open);
+        }
+        return parent.Cast<Transform>().Where(c => c.name == part).Skip(index).FirstOrDefault();
     }
 
     static string PathOf(Transform t)
     {
-        var path = t.name;
-        for (var p = t.parent; p != null && p.name != "Canvas"; p = p.parent) path = p.name + "/" + path;
+        string path = null;
+        for (; t != null && t.name != "Canvas"; t = t.parent)
+        {
+            var name = t.name;
+            var same = t.parent == null ? new Transform[0] : t.parent.Cast<Transform>().Where(c => c.name == name).ToArray();
+            if (same.Length > 1) name += "[" + System.Array.IndexOf(same, t) + "]";
+            path = path == null ? name : name + "/" + path;
+        }
         return path;
     }
 

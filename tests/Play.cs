@@ -20,7 +20,7 @@ static class Play
 
     public static void Run(string command) { Program.Run(command); }
 
-    public static Transform At(string path) { return GameObject.Find("Canvas").transform.Find(path); }
+    public static Transform At(string path) { return Program.Find(path); }
 
     public static string Text(string path) { return At(path).GetComponent<Text>().text; }
 
