@@ -1,5 +1,5 @@
 // The host example: it builds the game scene (or, with "sdk", the kit's Test scene), runs its
-// frames and reads commands, one a line, until the input ends or the game quits:
+// first frame and reads commands, one a line, until the input ends or the game quits:
 //   frames N | hold N | click PATH | type PATH TEXT | key NAME | show
 using System;
 using System.Linq;
@@ -56,6 +56,8 @@ public static class Program
         var canvas = GameObject.Find("Canvas");
         var panels = canvas == null ? new string[0] : canvas.GetComponentsInChildren<BasePanel>().Where(p => !(p is GameUI)).Select(p => p.name).ToArray();
         Console.WriteLine("panels: " + (panels.Length == 0 ? "none" : string.Join(", ", panels)));
+        var console = GameObject.Find("debugConsole")?.GetComponent<DebugConsole>();
+        if (console != null && console.shown) Console.WriteLine("debug console:\n  " + string.Join("\n  ", console.lines));
     }
 
     public static void Run(string line)
@@ -98,7 +100,8 @@ public static class Program
 
     static void Main(string[] args)
     {
-        GameScene.Build();
+        if (args.Contains("sdk")) SdkScene.Build();
+        else GameScene.Build();
         Host.Frame();
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
