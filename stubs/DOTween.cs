@@ -11,9 +11,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, OutBack }
+    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, OutQuad, InOutQuad }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd }
 
     public abstract class Tween
     {
@@ -82,9 +82,7 @@ namespace DG.Tweening
                 case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
                 case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
                 case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1) / 2;
-                case Ease.InQuad: return t * t;
                 case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - (-2 * t + 2) * (-2 * t + 2) / 2;
-                case Ease.OutBack: return 1 + 2.70158f * (float)Math.Pow(t - 1, 3) + 1.70158f * (float)Math.Pow(t - 1, 2);
                 default: return 1 - (1 - t) * (1 - t);
             }
         }
@@ -254,7 +252,6 @@ namespace DG.Tweening
                 {
                     case RotateMode.FastBeyond360: return k => set(Quaternion.Euler(Vector3.LerpUnclamped(fromEuler, endValue, k)));
                     case RotateMode.LocalAxisAdd: return k => set(from * Quaternion.Euler(endValue * k));
-                    case RotateMode.WorldAxisAdd: return k => set(Quaternion.Euler(endValue * k) * from);
                     default: return k => set(Quaternion.Slerp(from, to, k));
                 }
             });

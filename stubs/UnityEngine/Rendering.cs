@@ -25,11 +25,8 @@ namespace UnityEngine
 
         public void SetFloat(string key, float value) { values[key] = value; }
         public void SetInt(string key, int value) { values[key] = value; }
-        public float GetFloat(string key) { return values.TryGetValue(key, out var v) ? v : 0; }
-        public int GetInt(string key) { return (int)GetFloat(key); }
         public void EnableKeyword(string keyword) { keywords.Add(keyword); }
         public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
     }
 
     public class Renderer : Component
@@ -50,7 +47,6 @@ namespace UnityEngine
         }
 
         public Material sharedMaterial { get { return shared[0]; } set { shared[0] = value; } }
-        public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); } }
 
         public Material[] materials
         {
@@ -70,8 +66,6 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public int[] triangles = new int[0];
         public Vector2[] uv = new Vector2[0];
-        public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
     }
 
     public class MeshFilter : Component

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -122,8 +122,6 @@ namespace UnityEngine
         {
             return Values.TryGetValue(key, out var v) ? v : defaultValue;
         }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
     }
 
     public interface ISerializationCallbackReceiver

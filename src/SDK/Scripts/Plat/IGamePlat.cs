@@ -1,20 +1,10 @@
 namespace SDK.Scripts.Plat
 {
+    /// <summary>
+    /// A platform of the kit; BaseGamePlat and its Android, iOS and Windows kinds.
+    /// </summary>
     public interface IGamePlat
     {
-        void RegisterListing(string objectName);
-
-        void Init(SDKPlatCfg cfg);
-
-        void Login(bool isGuest);
-
-        void SwitchAccount();
-
-        void Pay(string payInfo);
-
-        string DoAction(platActionID id, string str = "");
-
-        void OnCallBack(string msg);
     }
 
     /// <summary>
