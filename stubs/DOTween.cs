@@ -170,7 +170,15 @@ namespace DG.Tweening
             foreach (var t in tweens.ToArray())
             {
                 if (t.active && t.TargetGone) t.Kill();
-                if (t.active) t.Advance(dt);
+                try
+                {
+                    if (t.active) t.Advance(dt);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    t.Kill();
+                }
                 if (!t.active) tweens.Remove(t);
             }
         }

@@ -89,10 +89,21 @@ public class KitTests
         Utils.InitEnv();
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        listener.BeginAcceptTcpClient(r => { try { listener.EndAcceptTcpClient(r).Close(); } catch { } }, null);
+        string request = null;
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            using (var client = listener.AcceptTcpClient())
+            using (var stream = client.GetStream())
+            {
+                request = new System.IO.StreamReader(stream).ReadLine();
+                var answer = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 502 Bad Gateway\r\nContent-Length: 0\r\n\r\n");
+                stream.Write(answer, 0, answer.Length);
+            }
+        });
+        System.Net.Http.HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
         var win = new GamePlatWin();
         var cfg = new SDKPlatCfg(35059, 101100);
-        cfg.domain = "localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+        cfg.domain = "game-portal.example";
         cfg.channel = "pc";
         win.Init(cfg);
         var events = new List<string>();
@@ -110,6 +121,7 @@ public class KitTests
             Host.Frame();
         }
         listener.Stop();
+        Assert.StartsWith("CONNECT wegame.game-portal.example:443", request);
         Assert.Equal("login 0", events[1]);
     }
 }
