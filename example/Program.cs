@@ -106,7 +106,8 @@ public static class Program
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
-            Run(line);
+            try { Run(line); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) { Console.WriteLine("bad command: " + line); }
         }
         if (Host.QuitRequested) Console.WriteLine("quit");
     }
