@@ -3,7 +3,6 @@
 // invokes, coroutines, tweens, physics, then the destroys. Messages are found by name whatever
 // their access; an exception in one is logged and the frame goes on.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -124,7 +123,6 @@ namespace UnityEngine
             var w = co.waitingOn;
             if (w is WaitForSeconds && Time.time + 1e-4f < co.waitUntil) return;
             if (w is CustomYieldInstruction && ((CustomYieldInstruction)w).keepWaiting) return;
-            if (w is Coroutine && coroutines.Contains((Coroutine)w)) return;
             bool more;
             try { more = co.routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); more = false; }
@@ -170,8 +168,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                var result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
-                if (result is IEnumerator && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
+                m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
             }
             catch (TargetInvocationException e)
             {

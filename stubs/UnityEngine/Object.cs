@@ -36,13 +36,6 @@ namespace UnityEngine
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             if (original is GameObject) return Cloner.Clone((GameObject)original);
-            if (original is Component)
-            {
-                var c = (Component)original;
-                var copy = Cloner.Clone(c.gameObject);
-                return copy.GetComponent(c.GetType());
-            }
-            if (original is Material) return new Material((Material)original);
             throw new ArgumentException("Cannot instantiate " + original.GetType().Name);
         }
 
@@ -189,7 +182,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

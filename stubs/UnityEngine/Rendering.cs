@@ -105,7 +105,6 @@ namespace UnityEngine
         {
             internal ParticleSystem system;
             public Color startColor { get { return system.startColor; } set { system.startColor = value; } }
-            public float duration { get { return system.duration; } }
         }
 
         public MainModule main { get { return new MainModule { system = this }; } }

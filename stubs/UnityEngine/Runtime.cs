@@ -61,8 +61,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static int vibrations;
-        public static void Vibrate() { vibrations++; }
+        public static void Vibrate() { }
     }
 
     public static class Debug
