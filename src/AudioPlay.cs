@@ -29,7 +29,7 @@ public class AudioPlay : MonoBehaviour
     {
         lastTime -= Time.deltaTime;
         // Once the time runs out, the source is set back to clip 0 and stopped. This repeats every
-        // frame until playAudio sets a new window.
+        // frame until playAudio or playLoop sets a new window.
         if (lastTime < 0)
         {
             lastTime = 0;
@@ -85,6 +85,8 @@ public class AudioPlay : MonoBehaviour
     public void playLoop(int i)
     {
         FCAudio.clip = FuChuAudio[i];
+        // A loop is not cut by Update until the next playAudio sets a window again.
+        lastTime = float.MaxValue;
         // Looping stays switched on for later clips played on this source.
         FCAudio.loop = true;
         FCAudio.Play();

@@ -45,7 +45,7 @@ public class Obstacle : MonoBehaviour {
             int index = 0;
             // Picks one of the redSpeedType ranges; range k reads angleArr[2k-2] and
             // angleArr[2k-1], so angleArr needs at least 2 * redSpeedType entries.
-            index = Utils.RandomNum(1, cfg.redSpeedType);
+            index = Utils.RandomNum(1, cfg.redSpeedType + 1);
             int S1 = (index - 1) * 2;
             int S2 = (index - 1) * 2 + 1;
             direct = Utils.RandomNum(cfg.angleArr[S1], cfg.angleArr[S2]);

@@ -42,9 +42,7 @@ public class Polygon : MonoBehaviour {
             switch (gameObject.name) {
                 case "fivestar":
                     transform.localEulerAngles = new Vector3(0, 36, 0);
-                    // Unlike the other shapes, this one uses Fast mode, which may take the
-                    // shortest path instead of a full turn.
-                    transform.DOLocalRotate(new Vector3(0, -360, 0), 18, RotateMode.Fast)
+                    transform.DOLocalRotate(new Vector3(0, -360, 0), 18, RotateMode.LocalAxisAdd)
                         .SetEase(Ease.Linear).SetLoops(-1);
                     break;
                 case "lingxing":

@@ -114,14 +114,17 @@ public class KitTests
         win.Pay("{\"goodsid\":1}");
         Assert.Equal("pay 1", events[0]);
 
+        win.OnLoginBack(1, "{\"ret\":1,\"userId\":5,\"username\":\"u\",\"password\":\"s3cret\"}");
+        Assert.Equal("u", Prefs.GetItem("plat_username"));
+        Assert.Equal(MD5.GetMD5("YOUR_PLAT_PWD_KEY" + "s3cret"), Prefs.GetItem("plat_password"));
         win.Login(true);
-        for (int i = 0; i < 600 && events.Count < 2; i++)
+        for (int i = 0; i < 600 && events.Count < 3; i++)
         {
             System.Threading.Thread.Sleep(10);
             Host.Frame();
         }
         listener.Stop();
         Assert.StartsWith("CONNECT wegame.game-portal.example:443", request);
-        Assert.Equal("login 0", events[1]);
+        Assert.Equal("login 0", events[2]);
     }
 }

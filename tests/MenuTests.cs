@@ -159,6 +159,12 @@ public class MenuTests
         Play.FireWhenClear(1);
         while (control.score == score) Host.Frame();
         Assert.False(source.isPlaying);
+
+        var play = GameObject.Find("AudioPlay").GetComponent<AudioPlay>();
+        play.playLoop(1);
+        Host.Frames(30);
+        Assert.True(source.isPlaying);
+        Assert.Same(play.FuChuAudio[1], source.clip);
     }
 
     [Fact]

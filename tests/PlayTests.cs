@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -121,5 +122,25 @@ public class PlayTests
         Assert.Empty(Play.All("fx_coin(Clone)"));
         Assert.Empty(Play.All("fx_tongguancaitiao(Clone)"));
         Assert.Empty(Play.All("cubeEffect(Clone)"));
+    }
+
+    [Fact]
+    public void AFiveStarLayerAndAnObstacleTurnAsFarAsTheySay()
+    {
+        Fresh.Start();
+        var star = new GameObject("fivestar").AddComponent<Polygon>();
+        star.Init(1);
+        Host.Frames(540);
+        Assert.Equal(216, star.transform.localEulerAngles.y, 1);
+
+        var cfg = new ObstacleItem { redSpeedType = 2, angleArr = new List<int> { 10, 20, 100, 110 } };
+        var turns = new List<Obstacle>();
+        for (int i = 0; i < 20; i++)
+        {
+            turns.Add(new GameObject("ring").AddComponent<Obstacle>());
+            turns[i].onInitNew(cfg, 0, 0);
+        }
+        Host.Frames(100);
+        Assert.Contains(turns, o => o.transform.localEulerAngles.y >= 100);
     }
 }

@@ -17,6 +17,8 @@ namespace SDK.Scripts.Plat
         public delegate void GamePlatDelegate(string methonName, int code, string msg);
         public event GamePlatDelegate gamePlatEvent;
 
+        protected string PLAT_PWD_KEY = "YOUR_PLAT_PWD_KEY";
+
         public virtual void RegisterListing(string objectName)
         {
             ListingName = objectName;
@@ -251,7 +253,8 @@ namespace SDK.Scripts.Plat
                 if (jsonObject.ContainsKey("password"))
                 {
                     password = jsonObject["password"].ToString();
-                    Prefs.SetItem("plat_password", password);
+                    // Only the digest that the web login sends is kept, never the password itself.
+                    Prefs.SetItem("plat_password", MD5.GetMD5(PLAT_PWD_KEY + password));
                 }
             }
             return true;

@@ -4,8 +4,6 @@ namespace SDK.Scripts.Plat
 {
     public class GamePlatWin : BaseGamePlat
     {
-        string PLAT_PWD_KEY = "YOUR_PLAT_PWD_KEY";
-
         string note102 = "guest={0}&channel={1}&gameId={2}&gameVersion={3}&time={4}&sign={5}&username={6}&pwd={7}";
         public override void Login(bool isGuest)
         {
@@ -17,7 +15,7 @@ namespace SDK.Scripts.Plat
             if (username != string.Empty && pwd != string.Empty)
             {
                 guest = 2;
-                pwd = MD5.GetMD5(PLAT_PWD_KEY + pwd);
+                if (Cfg.pwd != string.Empty) pwd = MD5.GetMD5(PLAT_PWD_KEY + pwd);
             }
 
             var sign = GetSecretSign(guest, pwd, timeStamp,username,Cfg.appKey); //对登录信息进行加密
