@@ -50,10 +50,9 @@ public class PassPanel : BasePanel {
 			{
 				UIManager.Instance.PopPanel();
 				int coinValue=SharedInstance<DataManager>.Instance.gameData.coinValue;
-				// A completed ad (3) doubles the coins; the toast shows RewardNum*2 without the
-				// coin value factor.
+				// A completed ad (3) doubles the coins, and the toast shows what was added.
 				GameObject.Find("GameControl").GetComponent<GameControl>().AddCoin(coinValue*RewardNum*2);
-				Utils.Toast("获得"+RewardNum*2+"金币");
+				Utils.Toast("获得"+coinValue*RewardNum*2+"金币");
 				UIManager.Instance.PushPanel(UIPanelType.NEXT_PANEL);
 
 			}

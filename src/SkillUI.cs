@@ -15,7 +15,7 @@ public class SkillUI : MonoBehaviour {
 	void Start () {
 	
 		control=GameObject.Find("GameControl").GetComponent<GameControl>();
-		UpdateAmount(fillAmount);
+		UpdateAmount(fillAmount/100f);
 	}
 	
 	// Update is called once per frame

@@ -15,7 +15,7 @@ public class ToastHandler:MonoBehaviour {
 		// characters. For example, 25 characters give 10x3 cells, which is 600x250.
 		if(numCount > 10) {
 			numX = 10;
-			numY = numCount / 10 + 1;
+			numY = (numCount + 9) / 10;
 		} else {
 			numX = numCount;
 		}

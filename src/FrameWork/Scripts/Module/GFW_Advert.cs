@@ -8,7 +8,7 @@ namespace FrameWork.Scripts.Module
 {
     /// <summary>
     /// Passes ad requests to the platform and routes the replies. Callbacks are keyed by the
-    /// placement id string given by the caller.
+    /// placement id as the number sent, in text.
     /// </summary>
     public class  GFW_Advert : BaseModule
     {
@@ -38,9 +38,8 @@ namespace FrameWork.Scripts.Module
                         if (jsData!=null && jsData.ContainsKey("placementId")) 
                         {
                             string adId = jsData["placementId"].ToString();
-                            // The key is the reply's placementId as text. A caller id such as
-                            // "012" is sent as the number 12, so it comes back as "12" and finds
-                            // no callback.
+                            // The key is the reply's placementId as text: a caller id such as
+                            // "012" is sent as the number 12, and its callback is kept under "12".
                             CreateAdvertFunc backFunc = _adVertList.ContainsKey(adId) ? _adVertList[adId] : null;
                             if(backFunc!=null)
                             {
@@ -101,7 +100,7 @@ namespace FrameWork.Scripts.Module
             {
                 // Only one pending create callback per placement: a second request replaces the
                 // first.
-                _adVertList[adunitId] = cb;
+                _adVertList[int.Parse(adunitId).ToString()] = cb;
             }
 
             string js = SimpleJson.SimpleJson.SerializeObject(jsob);
@@ -119,13 +118,12 @@ namespace FrameWork.Scripts.Module
             {
                 adInfo = new JsonObject();
             }
-            // This adds to the caller's object, so passing the same adInfo again meets an existing
-            // "placementId" key on Add.
-            adInfo.Add("placementId", int.Parse(adunitId));
+            // This sets the key on the caller's object, so the same adInfo can be passed again.
+            adInfo["placementId"] = int.Parse(adunitId);
 
             if (cb != null)
             {
-                _adVertResultList[adunitId] = cb;
+                _adVertResultList[int.Parse(adunitId).ToString()] = cb;
             }
             string js = SimpleJson.SimpleJson.SerializeObject(adInfo);
             Utils.Log("请求展示广告:" + js);
@@ -139,7 +137,7 @@ namespace FrameWork.Scripts.Module
                 adInfo = new JsonObject();
             }
             // Here the id is sent as a string, whereas create and show send it as a number.
-            adInfo.Add("placementId", adunitId);
+            adInfo["placementId"] = adunitId;
             string js = SimpleJson.SimpleJson.SerializeObject(adInfo);
             Utils.Log("移除广告:" + js);
             GameSDK.GamePlat.DoAction(platActionID.action_RemoveAdvert, js);

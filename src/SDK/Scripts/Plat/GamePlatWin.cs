@@ -20,7 +20,7 @@ namespace SDK.Scripts.Plat
 
             var sign = GetSecretSign(guest, pwd, timeStamp,username,Cfg.appKey); //对登录信息进行加密
 
-            var loginInfo = string.Format(note102, guest, Channel, GameId, GameVersion, timeStamp, sign, username, pwd);
+            var loginInfo = string.Format(note102, guest, Channel, GameId, GameVersion, timeStamp, sign, System.Uri.EscapeDataString(username), pwd);
 
             ReqWebLogin(loginInfo);
         }
