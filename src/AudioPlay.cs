@@ -85,7 +85,6 @@ public class AudioPlay : MonoBehaviour
     public void playLoop(int i)
     {
         FCAudio.clip = FuChuAudio[i];
-        // A loop is not cut by Update until the next playAudio sets a window again.
         lastTime = float.MaxValue;
         // Looping stays switched on for later clips played on this source.
         FCAudio.loop = true;

@@ -15,7 +15,10 @@ namespace SDK.Scripts.Plat
             if (username != string.Empty && pwd != string.Empty)
             {
                 guest = 2;
-                if (Cfg.pwd != string.Empty) pwd = MD5.GetMD5(PLAT_PWD_KEY + pwd);
+                if (Cfg.pwd != string.Empty)
+                {
+                    pwd = MD5.GetMD5(PLAT_PWD_KEY + pwd);
+                }
             }
 
             var sign = GetSecretSign(guest, pwd, timeStamp,username,Cfg.appKey); //对登录信息进行加密
