@@ -22,7 +22,7 @@ public class Box : MonoBehaviour {
         control = GameObject.Find("GameControl").GetComponent<GameControl>();
         baseUnit = GetComponent<BuildingUnit>();
 
-        var theme = SharedInstance<ThemeManager>.Instance.GetTheme();
+        var theme = ThemeManager.Instance.GetTheme();
         var meshRenderers = transform.GetComponentsInChildren<MeshRenderer>();
         var flag = true;
         // Only the first renderer takes the chest colours in reverse order, and later ones map
@@ -72,13 +72,13 @@ public class Box : MonoBehaviour {
                 transform.DOLocalRotate(new Vector3(0, 1280f, 0), 1f, RotateMode.FastBeyond360));
             mySequence.Append(transform.DOLocalMoveY(currentPos, 0.1f).SetEase(Ease.InSine));
             mySequence.AppendCallback(() => {
-                SharedInstance<CustomSoundManager>.Instance.playAudio(2);
+                CustomSoundManager.Instance.playAudio(2);
                 transform.localEulerAngles = Vector3.zero;
                 control.Shake();
             });
             mySequence.Append(this.boxLid.transform.DOLocalRotate(new Vector3(0, 0, -120), 0.1f));
             mySequence.AppendCallback(() => {
-                SharedInstance<EffectManager>.Instance.CoinParticle(this.control.pao.transform.eulerAngles, transform.position);
+                EffectManager.Instance.CoinParticle(this.control.pao.transform.eulerAngles, transform.position);
                 control.UpdateScore();
                 control.Balance();
             });

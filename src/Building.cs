@@ -52,7 +52,7 @@ public class Building : MonoBehaviour {
 
 	// 构建单元， 这里采用的正方体拼凑而成，所以构建的时候就使用立方体，实际游戏中坐标使用圆柱坐标系的极坐标，一个角度下存放一系列的数字
 	private void BuildUnit(int id) {
-		string unitName = SharedInstance<BuildingManager>.Instance.GetUnitName();
+		string unitName = BuildingManager.Instance.GetUnitName();
 		GameObject obj = BuildObject(unitName, id);
 		obj.SetActive(false);
 		obj.GetComponent<Polygon>().Init(id);
@@ -126,7 +126,7 @@ public class Building : MonoBehaviour {
 	
 	private void BuildObstacle() {
         var currentRound = control.currentRound;
-        var cfg = SharedInstance<BuildingManager>.Instance.GetCurrentObstaceCfg(currentRound);
+        var cfg = BuildingManager.Instance.GetCurrentObstaceCfg(currentRound);
 
         if (null == cfg) {
             Utils.Log("0-------------0" + currentRound);
@@ -172,7 +172,7 @@ public class Building : MonoBehaviour {
 	
 	private void BuildRings() {
 		var currentRound = control.currentRound;
-		var cfg = (SharedInstance<BuildingManager>.Instance).GetCurrentObstaceCfg(currentRound);
+		var cfg = BuildingManager.Instance.GetCurrentObstaceCfg(currentRound);
 		if (null == cfg) {
 			return;
 		}

@@ -113,7 +113,7 @@ public class Pao : MonoBehaviour {
     void Shot() {
         bool b = control.CanShot();
         if (b) {
-            SharedInstance<BulletManager>.Instance.Shot(transform);
+            BulletManager.Instance.Shot(transform);
             Shake();
         } else {
 
@@ -163,7 +163,7 @@ public class Pao : MonoBehaviour {
     }
     public void Explosion(Color c) {
         paoGameObject.SetActive(false);
-        SharedInstance<EffectManager>.Instance.CubeExplosion(gameObject, c);
+        EffectManager.Instance.CubeExplosion(gameObject, c);
     }
     public bool CanShot() {
         return !bMove;

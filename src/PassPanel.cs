@@ -35,10 +35,10 @@ public class PassPanel : BasePanel {
 		base.OnEnter ();
 		HighestText.text="最高分:"+control.highestScore+"";
 		int level = control.GetCurrentLevel();
-		int coinValue =SharedInstance<DataManager>.Instance.gameData.coinValue;
+		int coinValue =DataManager.Instance.gameData.coinValue;
 		// RewardNum is stored for the click handlers; the shown text lists it as count times coin
 		// value.
-		RewardNum =SharedInstance<BuildingManager>.Instance.GetRewardNum(level);
+		RewardNum =BuildingManager.Instance.GetRewardNum(level);
 		RewardText.text="获得"+RewardNum+"x"+coinValue+"金币";
 	}
 
@@ -49,7 +49,7 @@ public class PassPanel : BasePanel {
 			if( retCod==3 )
 			{
 				UIManager.Instance.PopPanel();
-				int coinValue=SharedInstance<DataManager>.Instance.gameData.coinValue;
+				int coinValue=DataManager.Instance.gameData.coinValue;
 				// A completed ad (3) doubles the coins, and the toast shows what was added.
 				GameObject.Find("GameControl").GetComponent<GameControl>().AddCoin(coinValue*RewardNum*2);
 				Utils.Toast("获得"+coinValue*RewardNum*2+"金币");
@@ -60,7 +60,7 @@ public class PassPanel : BasePanel {
 			{
 				// retCode 2 still pays the normal single reward and moves on.
 				UIManager.Instance.PopPanel();
-				int coinValue=SharedInstance<DataManager>.Instance.gameData.coinValue;
+				int coinValue=DataManager.Instance.gameData.coinValue;
 				GameObject.Find("GameControl").GetComponent<GameControl>().AddCoin(coinValue*RewardNum);
 				UIManager.Instance.PushPanel(UIPanelType.NEXT_PANEL);
 			}
@@ -70,7 +70,7 @@ public class PassPanel : BasePanel {
 	public void OnClickNext()
 	{
 		UIManager.Instance.PopPanel();
-		int coinValue=SharedInstance<DataManager>.Instance.gameData.coinValue;
+		int coinValue=DataManager.Instance.gameData.coinValue;
 		GameObject.Find("GameControl").GetComponent<GameControl>().AddCoin(coinValue*RewardNum);
 		UIManager.Instance.PushPanel(UIPanelType.NEXT_PANEL);
 	}

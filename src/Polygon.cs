@@ -19,11 +19,11 @@ public class Polygon : MonoBehaviour {
         // Every hit shakes, but only the hit that brings hp to zero scores and triggers the fall.
         hp--;
         if (hp <= 0) {
-            SharedInstance<EffectManager>.Instance.MoziSplit(control.pao.transform.eulerAngles, transform.position);
+            EffectManager.Instance.MoziSplit(control.pao.transform.eulerAngles, transform.position);
             control.UpdateScore();
             GameObject.Find("building").GetComponent<Building>().Fall();
             string objName = gameObject.name;
-            SharedInstance<EffectManager>.Instance.Hit(gameObject, control.GetBornPos());
+            EffectManager.Instance.Hit(gameObject, control.GetBornPos());
         }
         Utils.Shake(30);
     }

@@ -73,9 +73,9 @@ public class ShopPanel : BasePanel {
 		btnMorePos=btnMore.transform.position;
 		btnCoinPos=btnCoin.transform.position;
 
-		List<SkinCfg> list = SharedInstance<SkinManager>.Instance.GetCfgs();
+		List<SkinCfg> list = SkinManager.Instance.GetCfgs();
 
-		string equipped = SharedInstance<SkinManager>.Instance.GetEquipped();
+		string equipped = SkinManager.Instance.GetEquipped();
 
 		for( int i=0;i<list.Count;i++ )
 		{
@@ -85,7 +85,7 @@ public class ShopPanel : BasePanel {
 			obj.transform.localScale=new Vector3( 1,1,1 );
 			paoObjList.Add(obj);
 
-			if( SharedInstance<SkinManager>.Instance.hasBought(list[i].colorName) )
+			if( SkinManager.Instance.hasBought(list[i].colorName) )
 			{
 				obj.GetComponent<ShopItem>().Bought();
 			}
@@ -117,7 +117,7 @@ public class ShopPanel : BasePanel {
 
 	public void OnClickBack()
 	{
-		SharedInstance<SkinManager>.Instance.SavaData();
+		SkinManager.Instance.SavaData();
 		UIManager.Instance.PopPanel();
 	}
 
@@ -137,18 +137,18 @@ public class ShopPanel : BasePanel {
 
 		// Enough coins buys and equips the picked skin; otherwise the same button offers an ad for
 		// 50 coins.
-		if( SharedInstance<DataManager>.Instance.gameData.coin>=pickedItem.paoCfg.cost )
+		if( DataManager.Instance.gameData.coin>=pickedItem.paoCfg.cost )
 		{
 			pickedItem.Bought();
 			equippedName=pickedItem.paoCfg.colorName;
-			SharedInstance<SkinManager>.Instance.Equipped(equippedName);
+			SkinManager.Instance.Equipped(equippedName);
 			// Hides the price row since the item is now owned.
 			textPrice.transform.parent.gameObject.SetActive(false);
 			GameObject.Find("GameControl").GetComponent<GameControl>().AddCoin(-pickedItem.paoCfg.cost);
 			Utils.Toast("恭喜获得皮肤!");
 			// Re-picking refreshes the buttons to the owned layout.
 			Pick(pickedItem);
-			SharedInstance<SkinManager>.Instance.SavaData();
+			SkinManager.Instance.SavaData();
 		}
 		else
 		{
@@ -219,7 +219,7 @@ public class ShopPanel : BasePanel {
 
 			// Picking an owned coin skin also equips it, and the ad button is centered between
 			// both saved button positions.
-			if( SharedInstance<SkinManager>.Instance.hasBought(item.paoCfg.colorName) )
+			if( SkinManager.Instance.hasBought(item.paoCfg.colorName) )
 			{
 
 				btnCoin.gameObject.SetActive(false);
@@ -228,7 +228,7 @@ public class ShopPanel : BasePanel {
 				pos.x =(btnCoinPos.x+btnMorePos.x)/2;
 				btnMore.transform.position=pos;
 
-				SharedInstance<SkinManager>.Instance.Equipped(item.paoCfg.colorName);
+				SkinManager.Instance.Equipped(item.paoCfg.colorName);
 				equippedName=item.paoCfg.colorName;
 
 			}
@@ -257,7 +257,7 @@ public class ShopPanel : BasePanel {
 			btnMore.gameObject.SetActive(false);
 			// The bar shows sign-in days plus one out of 7 across 620 units; 3 days gives 4/7 and
 			// a width of about 354.3.
-			int num = SharedInstance<DailyManager>.Instance.GetCumulativeDays()+1;
+			int num = DailyManager.Instance.GetCumulativeDays()+1;
 			float width=num/7f*620;
 			scBar.transform.Find("ImageBar").GetComponent<RectTransform>().sizeDelta=new Vector2(width,45);
 			// Shifted by half its width so the bar grows from its left edge.

@@ -26,7 +26,7 @@ public class SkillUp : MonoBehaviour {
 
 		// Checked every frame so the button and arrow follow the coin balance as it changes
 		// elsewhere.
-		if( cost>SharedInstance<DataManager>.Instance.gameData.coin )
+		if( cost>DataManager.Instance.gameData.coin )
 		{
 			arrowUp.gameObject.SetActive(false);
 			btnUp.interactable=false;
@@ -55,7 +55,7 @@ public class SkillUp : MonoBehaviour {
 	{
 
 
-		int coinValue =SharedInstance<DataManager>.Instance.gameData.coinValue;
+		int coinValue =DataManager.Instance.gameData.coinValue;
 		updateUI(coinValue);
 
 
@@ -72,17 +72,17 @@ public class SkillUp : MonoBehaviour {
 
 	public void onClickUp()
 	{
-		if( cost>SharedInstance<DataManager>.Instance.gameData.coin )
+		if( cost>DataManager.Instance.gameData.coin )
 		{
 			Utils.Toast("金币不足");
 			return;
 		}
 		// The level is raised and saved before the coins are taken, so the stored value moves
 		// first.
-		SharedInstance<DataManager>.Instance.gameData.coinValue++;
-		SharedInstance<DataManager>.Instance.SaveData(false);
+		DataManager.Instance.gameData.coinValue++;
+		DataManager.Instance.SaveData(false);
 		GameObject.Find("GameControl").GetComponent<GameControl>().AddCoin(-cost);
-		int coinValue =SharedInstance<DataManager>.Instance.gameData.coinValue;
+		int coinValue =DataManager.Instance.gameData.coinValue;
 		updateUI(coinValue);
 	}
 }

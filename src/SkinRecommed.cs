@@ -10,7 +10,7 @@ public class SkinRecommed : BasePanel {
 	void Start () {
 
 
-		SkinCfg cfg = SharedInstance<SkinManager>.Instance.GetNewSkin();
+		SkinCfg cfg = SkinManager.Instance.GetNewSkin();
 		mCfg=cfg;
 		// mCfg stays null when every skin is owned, and OnClickTry then does nothing.
 		if( cfg!=null )

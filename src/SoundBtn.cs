@@ -53,7 +53,7 @@ public class SoundBtn : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		int switchValue =SharedInstance<CustomSoundManager>.Instance.GetSwitch();
+		int switchValue =CustomSoundManager.Instance.GetSwitch();
 		offImage.gameObject.SetActive( switchValue==0 );
 		onImage.gameObject.SetActive( switchValue==1 );
 	}
@@ -65,7 +65,7 @@ public class SoundBtn : MonoBehaviour {
 
 	public void OnClick( )
 	{
-		int switchValue =SharedInstance<CustomSoundManager>.Instance.SwitchOnOff();
+		int switchValue =CustomSoundManager.Instance.SwitchOnOff();
 		offImage.gameObject.SetActive( switchValue==0 );
 		onImage.gameObject.SetActive( switchValue==1 );
 	}
