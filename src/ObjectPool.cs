@@ -31,7 +31,7 @@ public class ObjectPool : SharedInstance<ObjectPool>
             prefabs.Add(objName, prefab);
         }
 
-        obj = GameObject.Instantiate(prefab) as GameObject;
+        obj = GameObject.Instantiate(prefab);
         obj.name = objName;
         return obj;
     }

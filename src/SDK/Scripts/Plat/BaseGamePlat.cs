@@ -300,7 +300,6 @@ namespace SDK.Scripts.Plat
             channel = "test";
             userName = string.Empty;
             pwd = string.Empty;
-            return;
         }
     }
 }

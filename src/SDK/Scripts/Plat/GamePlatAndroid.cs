@@ -28,7 +28,7 @@ namespace SDK.Scripts.Plat
         {
             Common.SafeCall(() =>
             {
-                jo.Call("login", ListingName, "OnCallBack", (long)(int)PlatcallBackType.login);
+                jo.Call("login", ListingName, "OnCallBack", (long)PlatcallBackType.login);
             });
         }
 
@@ -36,7 +36,7 @@ namespace SDK.Scripts.Plat
         {
             Common.SafeCall(() =>
             {
-                jo.Call("switchAccount", ListingName, "OnCallBack", (long)(int)PlatcallBackType.switchAccount);
+                jo.Call("switchAccount", ListingName, "OnCallBack", (long)PlatcallBackType.switchAccount);
             });
         }
 
@@ -44,7 +44,7 @@ namespace SDK.Scripts.Plat
         {
             Common.SafeCall(() =>
             {
-                jo.Call("pay", ListingName, "OnCallBack", payInfo, (long)(int)PlatcallBackType.pay);
+                jo.Call("pay", ListingName, "OnCallBack", payInfo, (long)PlatcallBackType.pay);
             });
         }
 
@@ -53,7 +53,7 @@ namespace SDK.Scripts.Plat
             string actionResult = string.Empty;
             Common.SafeCall(() =>
             {
-                actionResult = jo.Call<string>("action", ListingName, "OnCallBack", (int)id, str, (long)(int)PlatcallBackType.action);
+                actionResult = jo.Call<string>("action", ListingName, "OnCallBack", (int)id, str, (long)PlatcallBackType.action);
             });
 
             return actionResult;
