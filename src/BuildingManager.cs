@@ -44,11 +44,7 @@ public class BuildingManager : SharedInstance<BuildingManager> {
     }
 
     public BuildingCfg GetObstacle (int level) {
-        var cfg = FindCfg (level);
-        if (cfg != null) {
-            return cfg;
-        }
-        return null;
+        return FindCfg (level);
     }
 
     /// <summary>
@@ -106,8 +102,7 @@ public class BuildingManager : SharedInstance<BuildingManager> {
                 levelList.Sort ();
                 for (int i = 0; i < levelList.Count; i++) {
                     Utils.Log (levelList[i].ToString ());
-                    var _cfg = FindCfg (levelList[i]);
-                    bCfgs.Add (_cfg);
+                    bCfgs.Add (FindCfg (levelList[i]));
                 }
                 bCfgs.Add (cfg);
             } else {

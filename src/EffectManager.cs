@@ -52,8 +52,6 @@ public class EffectManager : SharedInstance<EffectManager> {
 
         GameObject effect = (GameObject) Instantiate (Resources.Load ("particles/prefabs/lingxing"));
 
-        Mesh curMesh = obj.GetComponent<MeshFilter> ().mesh;
-
         effect.transform.position = pos;
         effect.transform.localEulerAngles = obj.transform.localEulerAngles;
         var main = effect.transform.GetComponentInChildren<ParticleSystem> ().main;

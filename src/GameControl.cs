@@ -189,8 +189,7 @@ public class GameControl : MonoBehaviour {
     }
 
     public Vector3 GetBornPos () {
-        var pos = GetPlatePos (currentRound);
-        return pos;
+        return GetPlatePos (currentRound);
     }
 
     public Vector3 GetMovePos (int moveCount) {
@@ -214,10 +213,8 @@ public class GameControl : MonoBehaviour {
         return track.GetMidPos (round);
     }
     public bool CanShot () {
-        var c2 = pao.CanShot ();
-        var c3 = building.CanShot ();
         // Shooting needs the playing state and both the cannon and the building to be ready.
-        return gameState.GetGameState () == 1 && c2 && c3;
+        return gameState.GetGameState () == 1 && pao.CanShot () && building.CanShot ();
     }
 
     void GameEnd () {
@@ -252,9 +249,8 @@ public class GameControl : MonoBehaviour {
     }
 
     public void OnClickStart () {
-        var v = CheckRecommend ();
         // When a skin recommendation is shown the start waits; StartWithNewSkin resumes it.
-        if (v != true) {
+        if (!CheckRecommend ()) {
             pao.MoveCamera ();
             ui.StartGame ();
             gameState.OnStart ();

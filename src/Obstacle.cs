@@ -42,10 +42,9 @@ public class Obstacle : MonoBehaviour {
         Utils.Log("onInitNew");
         int direct = 360;
         if (cfg.redSpeedType > 0) {
-            int index = 0;
             // Picks one of the redSpeedType ranges; range k reads angleArr[2k-2] and
             // angleArr[2k-1], so angleArr needs at least 2 * redSpeedType entries.
-            index = Utils.RandomNum(1, cfg.redSpeedType + 1);
+            int index = Utils.RandomNum(1, cfg.redSpeedType + 1);
             int S1 = (index - 1) * 2;
             int S2 = (index - 1) * 2 + 1;
             direct = Utils.RandomNum(cfg.angleArr[S1], cfg.angleArr[S2]);

@@ -35,8 +35,7 @@ public class Pao : MonoBehaviour {
                 timer = 3;
                 Shot();
             }
-            bool b = control.CanShot();
-            if (b) {
+            if (control.CanShot()) {
                 circle3DControl.AddPower(true);
                 control.AddPower(true);
             }
@@ -51,8 +50,7 @@ public class Pao : MonoBehaviour {
                     timer = 4;
                     Shot();
                 }
-                bool b = control.CanShot();
-                if (b) {
+                if (control.CanShot()) {
                     circle3DControl.AddPower(true);
                     control.AddPower(true);
                 }
@@ -96,8 +94,7 @@ public class Pao : MonoBehaviour {
     }
 
     void CheckObstacle() {
-        bool b = control.CanShot();
-        if (b) {
+        if (control.CanShot()) {
             RaycastHit hit;
             // Passes 5 as the layer mask, which is a bit mask and not a layer index. Any hit
             // within 8 units turns the aim arrow off.
@@ -111,8 +108,7 @@ public class Pao : MonoBehaviour {
         }
     }
     void Shot() {
-        bool b = control.CanShot();
-        if (b) {
+        if (control.CanShot()) {
             BulletManager.Instance.Shot(transform);
             Shake();
         } else {
@@ -145,18 +141,15 @@ public class Pao : MonoBehaviour {
         });
     }
     Vector3 GetDesPos(int step) {
-        Vector3 desPos = control.GetMovePos(step);
-        return desPos;
+        return control.GetMovePos(step);
     }
     Vector3 GetDesAngle(int step) {
-        Vector3 angle = control.GetDesAngle(step);
-        return angle;
+        return control.GetDesAngle(step);
     }
     public void Born(Vector3 pos, int round = 0) {
         paoGameObject.SetActive(true);
         transform.position = pos;
-        Vector3 angle = GetDesAngle(round);
-        transform.eulerAngles = angle;
+        transform.eulerAngles = GetDesAngle(round);
         // Spawns facing the round's angle, then turns the local rotation back to zero over 0.5
         // seconds.
         transform.DOLocalRotate(new Vector3(0, 0, 0), 0.5f, RotateMode.Fast);

@@ -22,7 +22,6 @@ public class Polygon : MonoBehaviour {
             EffectManager.Instance.MoziSplit(control.pao.transform.eulerAngles, transform.position);
             control.UpdateScore();
             GameObject.Find("building").GetComponent<Building>().Fall();
-            string objName = gameObject.name;
             EffectManager.Instance.Hit(gameObject, control.GetBornPos());
         }
         Utils.Shake(30);

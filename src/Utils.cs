@@ -160,7 +160,7 @@ public static class Utils {
     /// Starts the kit: the App object, its log routing and the modules.
     /// </summary>
     public static void InitEnv () {
-        var modules = GameSDK.ModuleMgr;
+        _ = GameSDK.ModuleMgr;
     }
 
     public static void InitSDK () {
