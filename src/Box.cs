@@ -24,14 +24,14 @@ public class Box : MonoBehaviour {
 
         var theme = ThemeManager.Instance.GetTheme();
         var meshRenderers = transform.GetComponentsInChildren<MeshRenderer>();
-        var flag = true;
+        var firstRenderer = true;
         // Only the first renderer takes the chest colours in reverse order, and later ones map
         // material j to colour j. Each renderer needs chestColorArr at least as long as its
         // materials.
         for (int i = 0; i < meshRenderers.Length; i++) {
             var materials = meshRenderers[i].materials;
             for (int j = 0; j < materials.Length; j++) {
-                if (flag)
+                if (firstRenderer)
                 {
                     materials[j].color = Utils.TransformHexToRGB(theme.chestColorArr[materials.Length - j - 1]);
                 }
@@ -41,7 +41,7 @@ public class Box : MonoBehaviour {
                 }
             }
 
-            flag = false;
+            firstRenderer = false;
         }
     }
 

@@ -30,7 +30,7 @@ public class BuildingManager : SharedInstance<BuildingManager> {
         return null;
     }
 
-    public string RandomUint () {
+    public string RandomUnit () {
         // The upper bound 13 matches the array length, so this assumes RandomNum excludes its
         // maximum; otherwise index 13 would overflow.
         var num = Utils.RandomNum (0, 13);

@@ -132,7 +132,7 @@ public class GameControl : MonoBehaviour {
         track.Born (maxRound);
         pos = GetPlatePos (currentRound);
         ThemeManager.Instance.RandomTheme ();
-        BuildingManager.Instance.RandomUint ();
+        BuildingManager.Instance.RandomUnit ();
         var tItem = ThemeManager.Instance.GetTheme ();
         // Must run before any round reads its config through GetCurrentObstaceCfg.
         BuildingManager.Instance.GenerateObstacle (currentLevel);

@@ -45,9 +45,9 @@ public class Obstacle : MonoBehaviour {
             // Picks one of the redSpeedType ranges; range k reads angleArr[2k-2] and
             // angleArr[2k-1], so angleArr needs at least 2 * redSpeedType entries.
             int index = Utils.RandomNum(1, cfg.redSpeedType + 1);
-            int S1 = (index - 1) * 2;
-            int S2 = (index - 1) * 2 + 1;
-            direct = Utils.RandomNum(cfg.angleArr[S1], cfg.angleArr[S2]);
+            int lowIndex = (index - 1) * 2;
+            int highIndex = (index - 1) * 2 + 1;
+            direct = Utils.RandomNum(cfg.angleArr[lowIndex], cfg.angleArr[highIndex]);
         } else {
         }
         // One piece per 10 degrees of arc, with integer division: angle 35 gives 3 pieces, and

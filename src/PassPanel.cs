@@ -45,8 +45,8 @@ public class PassPanel : BasePanel {
 
 	public void OnClickMult()
 	{
-		Utils.PlayAdvert("100002","4",(int retCod,string adId,SimpleJson.JsonObject obj)=>{
-			if( retCod==3 )
+		Utils.PlayAdvert("100002","4",(int retCode,string adId,SimpleJson.JsonObject obj)=>{
+			if( retCode==3 )
 			{
 				UIManager.Instance.PopPanel();
 				int coinValue=DataManager.Instance.gameData.coinValue;
@@ -56,7 +56,7 @@ public class PassPanel : BasePanel {
 				UIManager.Instance.PushPanel(UIPanelType.NEXT_PANEL);
 
 			}
-			else if( retCod==2 )
+			else if( retCode==2 )
 			{
 				// retCode 2 still pays the normal single reward and moves on.
 				UIManager.Instance.PopPanel();

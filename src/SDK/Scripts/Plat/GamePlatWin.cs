@@ -4,7 +4,7 @@ namespace SDK.Scripts.Plat
 {
     public class GamePlatWin : BaseGamePlat
     {
-        string note102 = "guest={0}&channel={1}&gameId={2}&gameVersion={3}&time={4}&sign={5}&username={6}&pwd={7}";
+        string loginNoteFormat = "guest={0}&channel={1}&gameId={2}&gameVersion={3}&time={4}&sign={5}&username={6}&pwd={7}";
         public override void Login(bool isGuest)
         {
             var timeStamp = Timer.GetTimeStamp();
@@ -23,7 +23,7 @@ namespace SDK.Scripts.Plat
 
             var sign = GetSecretSign(guest, pwd, timeStamp,username,Cfg.appKey); //对登录信息进行加密
 
-            var loginInfo = string.Format(note102, guest, Channel, GameId, GameVersion, timeStamp, sign, System.Uri.EscapeDataString(username), pwd);
+            var loginInfo = string.Format(loginNoteFormat, guest, Channel, GameId, GameVersion, timeStamp, sign, System.Uri.EscapeDataString(username), pwd);
 
             ReqWebLogin(loginInfo);
         }
