@@ -203,7 +203,7 @@ namespace SDK.Scripts.Plat
 
         public void OnLoginBack(int code, string data)
         {
-            if (code == 1)
+            if (code == (int)platcallbackResult.success)
             {
                 ParseLoginMsg(data);
             }
